@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class AudioBG : MonoBehaviour {
+	public AudioClip[] AudiosClip;
+	public AudioClip currentAudio;
+	public float currentTime = 0;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+		if(GameSave.audioMusic){
+			if(!audio.isPlaying){
+				// Time 0 means no paused position, so a new random clip is picked; otherwise the
+				// same clip resumes.
+				if(audio.time == 0){
+				 currentAudio = AudiosClip[getIndex()];
+				 audio.clip = currentAudio;
+				}
+				audio.time = currentTime;
+				currentTime = 0;
+				 audio.Play();
+				audio.loop = true;
+			}
+		}else{
+			
+			// Only the first position is saved, so later frames cannot overwrite it.
+			if(currentTime == 0 ){
+				currentTime = audio.time;
+			}
+			audio.Stop();
+		}
+	}
+	public int getIndex(){
+		int index = Random.Range (0,AudiosClip.Length);
+		return index;
+	}
+}
