@@ -14,7 +14,7 @@ public class BombScript : MonoBehaviour {
 	public bool bombArlam;
 	private float speedKick = 400;
 	public int dirX;
-	public int dirY = 1;
+	public int dirY;
 	
 	public int length = 1;//do dai vu no
 	public float TimeExplosion = 10;//thoi gian bomb no
@@ -151,8 +151,8 @@ public class BombScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sets one axis and leaves the other as it was. dirY starts at 1, so a bomb that has never
-	/// been kicked can also move up once it is alive.
+	/// Sets one axis and leaves the other as it was; a bomb that has never been kicked stays on
+	/// its cell.
 	/// </summary>
 	public void kickBomb(string direc){
 		if(direc == "up"){
