@@ -99,6 +99,7 @@ public static partial class Host
 		if (Application.loadedLevelName == "play") PrintBoard(sb);
 		if (Application.loadedLevelName == "editor") PrintEditor(sb);
 		if (Application.loadedLevelName == "components") PrintComponents(sb);
+		if (Application.loadedLevelName == "setup") PrintSetup(sb);
 		if (cam != null)
 			sb.AppendLine("panels under the camera: " + string.Join(", ", cam.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && (t.childCount > 0 || t.GetComponent<SpriteRenderer>() != null)).Select(t => t.gameObject.name)));
 		foreach (GameObject go in EngineLoop.Objects)

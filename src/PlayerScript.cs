@@ -714,6 +714,10 @@ public class PlayerScript : MonoBehaviour
         {
             Debug.Log("Chien thang");
             objLose.transform.Find("bg").GetComponent<SpriteRenderer>().sprite = this.winBG;
+            // The won match's time goes on the map's high-score board.
+            HighScore board = Resources.Load<GameObject>("Prefabs/HighScore/HighScore").GetComponent<HighScore>();
+            board.loadListHighScore();
+            board.addWithName(GameSetup._this.level.nameMap, (int)GameSetup.timePlay);
         }
         else
         {
