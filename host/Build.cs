@@ -113,7 +113,7 @@ public static partial class Host
 		}
 		sb.AppendLine("clickable objects (centre, size in pixels):");
 		foreach (GameObject go in EngineLoop.Objects)
-			if (cam != null && go.GetComponent<Collider2D>() is Collider2D c && c.enabled && Clickable(go))
+			if (cam != null && go.GetComponent<Collider2D>() is Collider2D c && c.enabled && Clickable(go) && go.GetComponent<ItemEditer>() == null)
 			{
 				Rect r = c.worldRect;
 				Vector3 a = cam.WorldToScreenPoint(new Vector3(r.x, r.y, 0)), b = cam.WorldToScreenPoint(new Vector3(r.xMax, r.yMax, 0));

@@ -60,10 +60,10 @@ public class MainCameraController : MonoBehaviour
 			transform.position = new Vector3 (player.transform.position.x, player.transform.position.y, transform.position.z);
 			float newPosX = transform.position.x;
 			float newPosY = transform.position.y;
-			float width = Mathf.Abs(right - newPosX)*2;
+			float width = right - left;
 			// Only the left edge is clamped: when the view would go past minXAndY.x, the camera is
 			// moved to put its left edge on that limit.
-			if (left < minXAndY.x) {
+			if (newPosX - width/2 < minXAndY.x) {
 				newPosX = minXAndY.x+width/2;
 			} 
 			transform.position = new Vector3 (newPosX, newPosY, transform.position.z);
