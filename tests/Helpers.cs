@@ -69,6 +69,8 @@ static class Game
 
 	public static GameObject Find(string name) { return EngineLoop.Objects.FirstOrDefault(g => g.name == name); }
 
+	public static T[] All<T>() where T : Component { return EngineLoop.Objects.Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray(); }
+
 	public static PlayerScript Human { get { return EngineLoop.Objects.Select(g => g.GetComponent<PlayerScript>()).FirstOrDefault(p => p != null && !(p is Boot)); } }
 
 	public static int[] Cell(Component c) { return GameSetup.getRowColByObj(c.gameObject); }
