@@ -10,7 +10,7 @@ using UnityEngine;
 public static partial class Host
 {
 	static readonly List<(float at, string action)> queue = new List<(float, string)>();
-	static bool releaseNext;
+	static int releaseAt = -1;
 	static string scene;
 	public static bool quit;
 
@@ -52,7 +52,7 @@ public static partial class Host
 		EngineLoop.log.Clear();
 		EngineLoop.TakeOneShots();
 		queue.Clear();
-		releaseNext = false;
+		releaseAt = -1;
 		quit = false;
 		Time.time = 0;
 		Time.timeScale = 1;
@@ -89,7 +89,7 @@ public static partial class Host
 	{
 		while (Clock < until - 1e-4f && !quit)
 		{
-			if (releaseNext) { Input.MouseUp(0, Input.mousePosition.x, Input.mousePosition.y); releaseNext = false; }
+			if (releaseAt == EngineLoop.frame) Input.MouseUp(0, Input.mousePosition.x, Input.mousePosition.y);
 			foreach (var item in queue.Where(q => q.at <= Clock + 1e-4f).ToList())
 			{
 				queue.Remove(item);
@@ -110,7 +110,7 @@ public static partial class Host
 			case "keydown": Input.KeyDown(Key(a[1])); break;
 			case "keyup": Input.KeyUp(Key(a[1])); break;
 			case "key": Input.Press(Key(a[1])); break;
-			case "click": Input.MouseDown(0, F(a[1]), F(a[2])); releaseNext = true; break;
+			case "click": Input.MouseDown(0, F(a[1]), F(a[2])); releaseAt = EngineLoop.frame + 1; break;
 			case "mousedown": Input.MouseDown(int.Parse(a[1]), F(a[2]), F(a[3])); break;
 			case "mouseup": Input.MouseUp(int.Parse(a[1]), F(a[2]), F(a[3])); break;
 			case "move": Input.mousePosition = new Vector3(F(a[1]), F(a[2]), 0); break;

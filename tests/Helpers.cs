@@ -61,9 +61,9 @@ static class Game
 	}
 
 	/// <summary>Clicks the GUI control drawn last frame with the given text.</summary>
-	public static void ClickGui(string text, int nth = 0)
+	public static void ClickGui(string text, int nth = 0, string kind = "Button")
 	{
-		GUI.Control g = GUI.controls.Where(x => x.text == text).ElementAt(nth);
+		GUI.Control g = GUI.controls.Where(x => x.text == text && x.kind == kind).ElementAt(nth);
 		Do("click " + g.rect.center.x + " " + (Screen.height - g.rect.center.y), 0.06f);
 	}
 
