@@ -54,6 +54,7 @@ public static partial class Host
 		queue.Clear();
 		releaseAt = -1;
 		quit = false;
+		Input.Reset();
 		Time.time = 0;
 		Time.timeScale = 1;
 		UnityEngine.Random.seed = 1;

@@ -317,6 +317,15 @@ namespace UnityEngine
 			if (i < 0) touches.Add(t); else touches[i] = t;
 		}
 
+		/// <summary>Nothing held or touched, as at program start.</summary>
+		public static void Reset()
+		{
+			held.Clear();
+			touches.Clear();
+			for (int b = 0; b < 3; b++) buttons[b] = false;
+			EndFrame();
+		}
+
 		internal static void EndFrame()
 		{
 			pressed.Clear();

@@ -1,0 +1,48 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 19: the components a scene designer attaches, through the host's components scene.</summary>
+public class ComponentTests
+{
+	[Fact]
+	public void DesignerComponentsWorkInTheirExampleScene()
+	{
+		Game.Start("components");
+		PlayerScript player = Game.Find("player").GetComponent<PlayerScript>();
+		Game.Do("mousedown 0 280 144");
+		Game.Do("move 420 150");
+		Assert.Equal("right", player.move);
+		Game.Do("move 290 300");
+		Assert.Equal("up", player.move);
+		Game.Do("mouseup 0 290 300");
+		Assert.Equal("idle", player.move);
+
+		SpriteRenderer bomb = Game.Find("bomb button").GetComponent<SpriteRenderer>();
+		Assert.Equal(0.3f, bomb.color.a, 2);
+		Game.Do("mousedown 0 1000 144");
+		Assert.Equal(1f, bomb.color.a, 2);
+		Game.Do("mouseup 0 1000 144", 0.3f);
+		Assert.Equal(0.3f, bomb.color.a, 2);
+
+		Game.Do("mousedown 0 640 360");
+		Game.Do("move 300 360");
+		Game.Do("move 100 360");
+		Game.Do("mouseup 0 100 360");
+		Assert.True(Game.Find("label").transform.position.x < -5);
+		Assert.Equal(-9, Camera.main.ViewportToWorldPoint(new Vector2(0, 1)).x, 2);   // the left limit
+
+		Assert.Equal("touch the area", Game.Find("JoyJoy").GetComponent<GUIText>().text);
+		Game.Do("touch began 0 640 180");
+		Assert.Equal("elverio", Game.Find("JoyJoy").GetComponent<GUIText>().text);
+
+		Assert.Equal("nhen", Game.Find("16_spider").GetComponent<Animator>().state);
+		Assert.True(Game.Find("16_spider").transform.position.y > 1.6f);
+		Assert.True(Game.Find("elsa").transform.position.y > 1.1f);
+		Assert.Equal(0, Game.Find("elsa").GetComponent<Rigidbody2D>().gravityScale);
+		Assert.True(MoveJoinStick.inst.key_right);
+		Assert.False(MoveJoinStick.inst.key_left);
+		Assert.Equal("UI", Game.Find("layered text").GetComponent<MeshRenderer>().sortingLayerName);
+		Assert.Equal(5, Game.Find("layered text").GetComponent<MeshRenderer>().sortingOrder);
+		Game.NoErrors();
+	}
+}
