@@ -32,7 +32,6 @@ namespace UnityEngine
 	{
 		public Rect pixelInset;
 		public Color color = Color.white;
-		public Texture texture;
 
 		/// <summary>The pixel inset, shifted by the object's viewport position.</summary>
 		public Rect screenRect
@@ -208,7 +207,6 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public float gravityScale = 1;
-		public bool isKinematic;
 	}
 
 	public abstract class Collider2D : Behaviour

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object obj) { if (!Dead(obj)) EngineLoop.destroyQueue.Add(obj); }
-		public static void Destroy(Object obj, float t) { Destroy(obj); }
 
 		public static Object Instantiate(Object original) { return Instantiate(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -195,7 +194,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Collider2D collider2D { get { return gameObject.collider2D; } }
@@ -282,7 +280,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

@@ -7,17 +7,15 @@ namespace UnityEngine
 	public class GUIContent
 	{
 		public string text = string.Empty;
-		public Texture image;
 		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
 	}
 
 	public class GUIStyleState { public Color textColor; public Texture2D background; }
-	public class RectOffset { public int left, right, top, bottom; }
+	public class RectOffset { public int bottom; }
 	public class GUIStyle
 	{
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), onHover = new GUIStyleState();
+		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState();
 		public RectOffset padding = new RectOffset();
 	}
 	public class GUISkin : Object { }

@@ -272,7 +272,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime = EngineLoop.fixedStep;
-		public static float fixedDeltaTime = EngineLoop.fixedStep;
 		public static float time;
 		public static float timeScale = 1;
 	}
