@@ -66,6 +66,19 @@ public static partial class Host
 		return Btn<ButtonClick>(name, parent, x, y, order, change, w, h, onOff);
 	}
 
+	/// <summary>The inactive Option panel under the camera: its buttons take clicks at order 1.</summary>
+	static Transform OptionPanel(GameObject cam, string back)
+	{
+		Transform panel = Obj("Option", cam.transform, 0, 0, 3).transform;
+		Spr(Obj("bgOption", panel), "option_bg", 5);
+		Btn(back, panel, 0, 150, 1, 0);
+		Btn("btMusic", panel, -120, 20, 1, -1, 100, 100, true);
+		Btn("btSound", panel, 0, 20, 1, -1, 100, 100, true);
+		Btn("btHighScore", panel, 120, 20, 1, 2);
+		panel.gameObject.SetActive(false);
+		return panel;
+	}
+
 	static void Sounds()
 	{
 		var sound = Obj("SoundController");

@@ -23,13 +23,7 @@ public static partial class Host
 		close.AddComponent<BoxCollider2D>().size = new Vector2(40, 40);
 		close.AddComponent<close_ads>();
 
-		Transform option = Obj("Option", cam.transform, 0, 0, 5).transform;
-		Spr(Obj("bgOption", option), "option_bg", 5);
-		Btn("btBackOptionMain", option, 0, 150, 1, 0);
-		Btn("btMusic", option, -120, 20, 1, -1, 100, 100, true);
-		Btn("btSound", option, 0, 20, 1, -1, 100, 100, true);
-		Btn("btHighScore", option, 120, 20, 1, 2);
-		option.gameObject.SetActive(false);
+		OptionPanel(cam, "btBackOptionMain");
 		Transform credits = Obj("Credits", cam.transform, 0, 0, 5).transform;
 		Spr(Obj("bgCredits", credits), "credits_bg", 5);
 		Btn("btBackCredits", credits, 0, -150, 1, 0);

@@ -62,15 +62,7 @@ public static partial class Host
 		Btn("btDone", lose, 80, -150);
 		lose.gameObject.SetActive(false);
 
-		// The option panel: its buttons take clicks at order 1.
-		Transform panel = Obj("Option", cam.transform, 0, 0, 3).transform;
-		Spr(Obj("bgOption", panel), "option_bg", 5);
-		Btn("btBackOption", panel, 0, 150, 1, 0);
-		Btn("btMusic", panel, -120, 20, 1, -1, 100, 100, true);
-		Btn("btSound", panel, 0, 20, 1, -1, 100, 100, true);
-		Btn("btHighScore", panel, 120, 20, 1, 2);
-		Btn("btBackPlay", panel, 0, -120, 1, 0);
-		panel.gameObject.SetActive(false);
+		Btn("btBackPlay", OptionPanel(cam, "btBackOption"), 0, -120, 1, 0);
 
 		GameObject click = Obj("Click Window");
 		click.AddComponent<GUITexture>();
