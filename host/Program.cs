@@ -11,7 +11,6 @@ public static partial class Host
 {
 	static readonly List<(float at, string action)> queue = new List<(float, string)>();
 	static int releaseAt = -1;
-	static string scene;
 	public static bool quit;
 
 	/// <summary>Game clock of the host: frames x 0.02 s, running on while the game is paused.</summary>
@@ -70,7 +69,6 @@ public static partial class Host
 
 	static void Build(string name)
 	{
-		scene = name;
 		switch (name)
 		{
 			case "play": PlayScene(); break;

@@ -69,6 +69,18 @@ static class Game
 
 	public static GameObject Find(string name) { return EngineLoop.Objects.FirstOrDefault(g => g.name == name); }
 
+	/// <summary>A bomb on a cell of the board, its position as BombScript.Start sets it.</summary>
+	public static BombScript Bomb(int row, int col, int length)
+	{
+		var go = new GameObject("bomb");
+		go.transform.localPosition = new Vector3(col * 70, row * 70, 0);
+		BombScript b = go.AddComponent<BombScript>();
+		b.row = row;
+		b.col = col;
+		b.length = length;
+		return b;
+	}
+
 	public static T[] All<T>() where T : Component { return EngineLoop.Objects.Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray(); }
 
 	public static PlayerScript Human { get { return EngineLoop.Objects.Select(g => g.GetComponent<PlayerScript>()).FirstOrDefault(p => p != null && !(p is Boot)); } }

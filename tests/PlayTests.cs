@@ -215,11 +215,7 @@ public class PlayTests
 
 	static BombScript Bomb(int row, int col, PlayerScript owner)
 	{
-		var go = new GameObject("bomb");
-		go.transform.localPosition = new Vector3(col * 70, row * 70, 0);
-		BombScript b = go.AddComponent<BombScript>();
-		b.row = row;
-		b.col = col;
+		BombScript b = Game.Bomb(row, col, 1);
 		b.alive = true;
 		b.parent = owner;
 		b.objExplosion = Flame();

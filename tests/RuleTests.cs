@@ -23,17 +23,6 @@ public class RuleTests
 		Assert.Equal("7", level.nameMap);
 	}
 
-	static BombScript Bomb(int row, int col, int length)
-	{
-		var go = new GameObject("bomb");
-		go.transform.localPosition = new Vector3(col * 70, row * 70, 0);
-		BombScript b = go.AddComponent<BombScript>();
-		b.row = row;
-		b.col = col;
-		b.length = length;
-		return b;
-	}
-
 	[Fact]
 	public void BlastRangeStopsBeforeWallsAndOnCratesAndBombs()
 	{
@@ -45,13 +34,13 @@ public class RuleTests
 			new[] { 0, 1, 1, 1, 1, 1, 0 },
 			new[] { 0, 0, 0, 0, 0, 0, 0 } };
 		GameSetup.listBomb = new List<BombScript>();
-		BombScript bomb = Bomb(1, 3, 3);
-		GameSetup.listBomb.Add(Bomb(3, 3, 1));
+		BombScript bomb = Game.Bomb(1, 3, 3);
+		GameSetup.listBomb.Add(Game.Bomb(3, 3, 1));
 		Assert.Equal(0, bomb.getRange("right"));   // wall next to it
 		Assert.Equal(2, bomb.getRange("left"));    // wall after two cells
 		Assert.Equal(1, bomb.getRange("up"));      // crate: the last cell
-		Bomb(2, 1, 1);
-		BombScript low = Bomb(2, 5, 3);
+		Game.Bomb(2, 1, 1);
+		BombScript low = Game.Bomb(2, 5, 3);
 		Assert.Equal(1, low.getRange("up"));       // a bomb on the way is the last cell
 		Assert.Equal(1, low.getRange("down"));
 	}
