@@ -477,11 +477,17 @@ public class PlayerScript : MonoBehaviour
 
         iconBonusSpeed.amount = (this.speedCount + 1);
 
+        iconBonusArmor.amount = Mathf.RoundToInt(timeArmor_);
 
+        iconBonusKickBomb.amount = Mathf.RoundToInt(timeKickBomb_);
 
+        iconBonusBombArlam.amount = Mathf.RoundToInt(timeBombArlam_);
+    }
 
-        // Each power-up is active while its countdown stays above 0. The countdown only ticks
-        // inside this method, so only for the human player.
+    public void countBonusTime()
+    {
+        // Each power-up is active while its countdown stays above 0. The countdown ticks here,
+        // each step, for every living player, AI included.
         if (timeBombArlam_ <= 0)
         {
             this.bombArlam = false;
@@ -519,14 +525,6 @@ public class PlayerScript : MonoBehaviour
         }
 
         barBombArlam = timeArmor_ / timeArmor;
-
-
-        iconBonusArmor.amount = Mathf.RoundToInt(timeArmor_);
-
-        iconBonusKickBomb.amount = Mathf.RoundToInt(timeKickBomb_);
-
-        iconBonusBombArlam.amount = Mathf.RoundToInt(timeBombArlam_);
-             
     }
 
     public void FixedUpdate()
@@ -538,6 +536,8 @@ public class PlayerScript : MonoBehaviour
             speed = unitSpeed * (1 + unitPlusSpeed * speedCount);
 
             getPosRowCol();
+
+            countBonusTime();
 
             movePlayer();
         }

@@ -24,11 +24,12 @@ public class TxtLose : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Formats seconds as MM:SS, or HH:MM:SS once an hour is reached; 3725 gives 01:02:05.
+	/// Formats whole seconds as MM:SS, or HH:MM:SS once an hour is reached; 3725 gives 01:02:05.
+	/// A part second is dropped, as the high-score board records it: 59.8 gives 00:59.
 	/// </summary>
 	public string GetTime1(float Time)
 	{
-		
+		Time = (int)Time;
 		float S = Time % 60;
 		float M = (Time - S) / 60 % 60;
 		float H = ((Time - (S + M * 60)) / 3600) % 60;

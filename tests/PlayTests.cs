@@ -142,6 +142,23 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void AiTakesARemotePickupAndSetsItsBombOffOnceClear()
+	{
+		// The AI at (1,1) bombs the crate at (1,2), which holds a remote, then takes it and bombs the crate at (1,3).
+		Game.Start("play", Game.Data("0", "Players: Player 1;3;5-Player 2;1;1-null-null-null-null-\nBonus: 1;2;4\n" +
+			"0 0 0 0 0 0 0\n0 1 2 2 0 0 0\n0 1 0 0 0 0 0\n0 1 0 0 0 1 0\n0 0 0 0 0 0 0"), enemies: 1);
+		Boot ai = (Boot)GameSetup.listPlayers[1];
+		for (int i = 0; i < 200 && !GameSetup.listBomb.Any(b => b.bombArlam); i++) Game.For(0.05f);
+		Assert.True(ai.bombArlam);
+		Assert.Equal(new[] { 1, 2 }, Game.Cell(ai));
+		Game.For(1.5f);                                           // well inside the 3 s fuse
+		Assert.Equal(1, GameSetup.map[1][3]);
+		Assert.Null(ai.bombArlamObj);
+		Assert.True(ai.alive);
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void DyingShowsTheLosePanelAndReplayRestarts()
 	{
 		Game.Start("play", CrateMap(2));

@@ -63,7 +63,7 @@ public class RuleTests
 		var lose = new GameObject("l").AddComponent<TxtLose>();
 		Assert.Equal("02:05", score.GetTime1(125));
 		Assert.Equal("01:02:05", score.GetTime1(3725));
-		Assert.Equal("00:59", lose.GetTime1(59));
+		Assert.Equal("00:59", lose.GetTime1(59.8f));
 		Assert.Equal("01:00:00", lose.GetTime1(3600));
 	}
 }
