@@ -49,11 +49,10 @@ public static partial class Host
 		string[] directions = { "LEFT", "UP", "RIGHT", "DOWN" };
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject b = Obj("btn" + directions[i], null, -3 + i * 1.2f, -4);
+			GameObject b = Obj("btn" + directions[i], null, -0.4f + i * 1.2f, -2);
 			Spr(b, "btn" + directions[i]);
-			BottomBtnDirec d = b.AddComponent<BottomBtnDirec>();
-			d.btnDirec = (DirecButton)i;
-			d.isStay = i == 2;
+			b.AddComponent<BoxCollider2D>();
+			b.AddComponent<BottomBtnDirec>().btnDirec = (DirecButton)i;
 		}
 
 		GameObject text = Obj("layered text", null, -3, 3);

@@ -8,7 +8,8 @@ public enum DirecButton{
 public class BottomBtnDirec : MonoBehaviour {
     public DirecButton btnDirec;
     /// <summary>
-    /// The key flag is only ever set to true here, so something else must clear it on release.
+    /// A press on the button's collider sets isStay and, while it holds, its direction's key flag;
+    /// letting go clears both.
     /// </summary>
     public bool isStay;//is button is press
 
@@ -29,6 +30,23 @@ public class BottomBtnDirec : MonoBehaviour {
 			}else if(btnDirec == DirecButton.DOWN){
 				MoveJoinStick.inst.key_down = true;
 			}
+		}
+	}
+
+	void OnMouseDown () {
+		isStay = true;
+	}
+
+	void OnMouseUp () {
+		isStay = false;
+		if(btnDirec == DirecButton.LEFT){
+			MoveJoinStick.inst.key_left = false;
+		}else if(btnDirec == DirecButton.RIGHT){
+			MoveJoinStick.inst.key_right = false;
+		}else if(btnDirec == DirecButton.UP){
+			MoveJoinStick.inst.key_up = false;
+		}else if(btnDirec == DirecButton.DOWN){
+			MoveJoinStick.inst.key_down = false;
 		}
 	}
 }

@@ -9,6 +9,11 @@ public class ComponentTests
 	{
 		Game.Start("components");
 		PlayerScript player = Game.Find("player").GetComponent<PlayerScript>();
+		MoveJoinStick keys = MoveJoinStick.inst;
+		Game.Do("mousedown 0 698 72");                            // hold UP
+		Assert.Equal(new[] { false, true, false, false }, new[] { keys.key_left, keys.key_up, keys.key_right, keys.key_down });
+		Game.Do("mouseup 0 698 72");
+		Assert.False(keys.key_up);
 		Game.Do("mousedown 0 280 144");
 		Game.Do("move 420 150");
 		Assert.Equal("right", player.move);
@@ -39,8 +44,6 @@ public class ComponentTests
 		Assert.True(Game.Find("16_spider").transform.position.y > 1.6f);
 		Assert.True(Game.Find("elsa").transform.position.y > 1.1f);
 		Assert.Equal(0, Game.Find("elsa").GetComponent<Rigidbody2D>().gravityScale);
-		Assert.True(MoveJoinStick.inst.key_right);
-		Assert.False(MoveJoinStick.inst.key_left);
 		Assert.Equal("UI", Game.Find("layered text").GetComponent<MeshRenderer>().sortingLayerName);
 		Assert.Equal(5, Game.Find("layered text").GetComponent<MeshRenderer>().sortingOrder);
 		Game.NoErrors();
