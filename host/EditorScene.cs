@@ -1,4 +1,5 @@
 // Host: the map editor scene and its tile prefab, as the scene file would hold them.
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -9,6 +10,8 @@ public static partial class Host
 	{
 		MainCamera(400, -100);
 		MapEditer editor = Obj("MapEditer").AddComponent<MapEditer>();
+		editor.items = new List<ItemEditer>();                   // Unity gives a scene object's public lists empty
+		editor.bonus = new List<ItemEditer>();
 		editor.layerMap = Obj("layerMap");
 		GameObject tile = Prefab("item");
 		Spr(tile, "ItemGrass");
@@ -27,7 +30,7 @@ public static partial class Host
 		if (editor == null) return;
 		sb.AppendLine("editor: row " + editor.row + ", col " + editor.col + ", map " + editor.level + (editor.capture ? ", capture frame open" : "")
 			+ "; painting " + editor.type + " (crate " + editor.woodType + ", bonus " + editor.typeBonus + ", player " + editor.typePlayer + ")");
-		var items = (editor.items ?? new System.Collections.Generic.List<ItemEditer>()).Where(i => i != null).ToList();
+		var items = editor.items.Where(i => i != null).ToList();
 		if (items.Count == 0) return;
 		int rows = items.Max(i => i.row) + 1, cols = items.Max(i => i.col) + 1;
 		var grid = Enumerable.Range(0, rows).Select(r => new string(' ', cols).ToCharArray()).ToArray();

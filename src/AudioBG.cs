@@ -14,9 +14,9 @@ public class AudioBG : MonoBehaviour {
 	
 		if(GameSave.audioMusic){
 			if(!audio.isPlaying){
-				// Time 0 means no paused position, so a new random clip is picked; otherwise the
-				// same clip resumes.
-				if(audio.time == 0){
+				// A currentTime of 0 means no saved position, so a new random clip is picked;
+				// otherwise the same clip resumes there.
+				if(currentTime == 0){
 				 currentAudio = AudiosClip[getIndex()];
 				 audio.clip = currentAudio;
 				}

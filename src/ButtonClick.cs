@@ -54,7 +54,7 @@ public class ButtonClick : CustomButton {
 			Time.timeScale = 1;
 			// The picker index is zero-based, so index 2 means 3 enemies.
 			GameSave.enemyQuatity = GameObject.Find("enemies_quantity").GetComponent<TargetButton>().index +1;
-			GameSave.indexMap = GameObject.Find("MapMini").GetComponent<TargetButton>().index;
+			GameSave.indexMap = int.Parse(GameMap.Levels[GameObject.Find("MapMini").GetComponent<TargetButton>().index].nameMap);
 			Application.LoadLevel("play");break;
 		
 		case "btReplay":

@@ -29,7 +29,7 @@ public class TargetButton : MonoBehaviour {
 			}
 			GameMap.Level level = GameMap.Levels[index];
 			TargetButton target = GameObject.Find("enemies_quantity").GetComponent<TargetButton>();
-			if(target.index > level.players.Length-1){
+			if(target.index > level.players.Length-2){
 				target.index = 0;
 			}
 			// Limits the opponent selector to this level; ranIndex.y holds its last player index.

@@ -60,6 +60,9 @@ public class EditorTests
 	public void RowAndColMakeAWalledGrid()
 	{
 		Game.Start("editor", Game.Data());
+		Game.ClickGui("Save");                                    // with no grid yet the capture frame still opens, and Back closes it
+		Game.ClickGui("Back");
+		Assert.False(Editor.capture);
 		Grid(9, 11);
 		Assert.Equal(99, Editor.items.Count);
 		Assert.All(Editor.items.Where(i => i.row == 0 || i.col == 10), i => Assert.Equal(ItemEditer.TypeItem.ItemWall, i.typeItem));

@@ -6,11 +6,11 @@ using Xunit;
 /// <summary>Jobs 10 to 12: the main menu, the setup scene and the high-score board, then their rules.</summary>
 public class MenuTests
 {
-	/// <summary>The shipped data plus map 1, with two start places, and its capture picture.</summary>
-	static string TwoMaps()
+	/// <summary>The shipped data plus a second map, with three start places, and its capture picture.</summary>
+	static string TwoMaps(string name = "1")
 	{
-		string data = Game.Data("1", "Players: Player 1;1;1-Player 2;1;3-null-null-null-null-\nBonus: \n0 0 0 0 0\n0 1 1 1 0\n0 0 0 0 0");
-		File.Copy(Path.Combine(data, "Resources", "Maps", "0 capture.png"), Path.Combine(data, "Resources", "Maps", "1 capture.png"));
+		string data = Game.Data(name, "Players: Player 1;1;1-Player 2;1;3-Player 3;2;2-null-null-null-\nBonus: \n0 0 0 0 0\n0 1 1 1 0\n0 0 1 0 0\n0 0 0 0 0");
+		File.Copy(Path.Combine(data, "Resources", "Maps", "0 capture.png"), Path.Combine(data, "Resources", "Maps", name + " capture.png"));
 		return data;
 	}
 
@@ -60,27 +60,26 @@ public class MenuTests
 	[Fact]
 	public void SetupPicksMapAndOpponentsWithinTheMapsStartPlaces()
 	{
-		Game.Start("setup", TwoMaps());
+		Game.Start("setup", TwoMaps("5"));                       // numbered 5, second in the picker
 		TargetButton map = Game.Find("MapMini").GetComponent<TargetButton>(), enemies = Game.Find("enemies_quantity").GetComponent<TargetButton>();
 		Assert.Equal("0 capture", Game.Find("MapMini").GetComponent<SpriteRenderer>().sprite.name);
+		ClickNextTo("enemies_quantity", "btNext");
+		ClickNextTo("enemies_quantity", "btNext");
+		ClickNextTo("enemies_quantity", "btNext");
+		Assert.Equal(2, enemies.index);                           // three AI players at most on map 0's four start places
 		ClickNextTo("MapMini", "btNext");
 		ClickNextTo("MapMini", "btNext");
 		Assert.Equal(1, map.index);
-		Assert.Equal("1 capture", Game.Find("MapMini").GetComponent<SpriteRenderer>().sprite.name);
-		Assert.Equal(0, enemies.index);                           // map 1 has two start places
-		ClickNextTo("enemies_quantity", "btNext");
-		Assert.Equal(0, enemies.index);
-		ClickNextTo("MapMini", "btPrivew");
+		Assert.Equal("5 capture", Game.Find("MapMini").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal(0, enemies.index);                           // map 5 has three start places: enemies_3 goes
 		ClickNextTo("enemies_quantity", "btNext");
 		ClickNextTo("enemies_quantity", "btNext");
-		ClickNextTo("enemies_quantity", "btNext");
-		Assert.Equal(2, enemies.index);
-		ClickNextTo("enemies_quantity", "btPrivew");
+		Assert.Equal(1, enemies.index);
 		Game.Click("btPlaySetting");
 		Assert.Equal("play", Application.loadedLevelName);
 		Game.For(0.1f);
 		Assert.Equal(3, GameSetup.listPlayers.Count);
-		Assert.Equal(15, GameSetup.map[0].Length);
+		Assert.Equal(5, GameSetup.map[0].Length);
 		Game.Start("setup", TwoMaps());
 		Game.Click("btBackMain");
 		Assert.Equal("main", Application.loadedLevelName);

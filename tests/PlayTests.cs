@@ -208,10 +208,14 @@ public class PlayTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Camera.main.transform.Find("Option").gameObject.activeSelf);
 		AudioSource music = Game.Find("AudioBG").GetComponent<AudioSource>();
+		AudioClip clip = music.clip;
+		float at = music.time;
 		Game.Click("btMusic");
 		Assert.False(music.isPlaying);
 		Game.Click("btMusic");
 		Assert.True(music.isPlaying);
+		Assert.Same(clip, music.clip);                            // the same clip resumes where it stopped
+		Assert.InRange(music.time, at, at + 0.2f);
 		Game.Click("btSound");
 		Assert.False(GameSave.audioSound);
 		EngineLoop.TakeOneShots();

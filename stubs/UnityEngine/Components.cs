@@ -149,25 +149,27 @@ namespace UnityEngine
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
-	/// <summary>Keeps clip, time, loop and playing state; time runs while playing. Stop keeps the time.</summary>
+	/// <summary>Keeps clip, time, loop and playing state; time runs while playing and reads 0 while not.
+	/// A time set while stopped takes effect at the next Play; Stop goes back to the start.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float time;
+		float position, start;
+		public float time { get { return isPlaying ? position : 0; } set { if (isPlaying) position = value; else start = value; } }
 		public bool loop;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { position = start; start = 0; isPlaying = true; }
+		public void Stop() { isPlaying = false; start = 0; }
 		public void PlayOneShot(AudioClip oneShot) { EngineLoop.oneShots.Add(oneShot == null ? "(none)" : oneShot.name); }
 
 		internal void Advance(float dt)
 		{
 			if (!isPlaying || !enabled) return;
-			time += dt;
-			if (clip != null && clip.length > 0 && time >= clip.length)
+			position += dt;
+			if (clip != null && clip.length > 0 && position >= clip.length)
 			{
-				if (loop) time -= clip.length;
-				else { time = 0; isPlaying = false; }
+				if (loop) position -= clip.length;
+				else { position = 0; isPlaying = false; }
 			}
 		}
 	}
