@@ -303,18 +303,18 @@ public class BombScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Any bomb whose own blast cross covers this bomb's cell is set off, so the reach is measured
-	/// from the other bomb.
+	/// Any bomb on a cell that this bomb's blast cross covers is set off, so the reach is measured
+	/// from this bomb.
 	/// </summary>
 	public void explosionLan(){// bomb no lan
 		foreach(BombScript bbo in GameSetup.listBomb){
-			int x1 = bbo.row - bbo.getRange("down");
-			int x2 = bbo.row + bbo.getRange("up");
-			int x3 = bbo.col - bbo.getRange("left");
-			int x4 = bbo.col + bbo.getRange("right");
-			if(row == bbo.row && x3<=col && col<=x4){
+			int x1 = row - getRange("down");
+			int x2 = row + getRange("up");
+			int x3 = col - getRange("left");
+			int x4 = col + getRange("right");
+			if(row == bbo.row && x3<=bbo.col && bbo.col<=x4){
 				bbo.explosion();
-			}else if(col == bbo.col && x1<=row && row<=x2){
+			}else if(col == bbo.col && x1<=bbo.row && bbo.row<=x2){
 				bbo.explosion();
 			}
 		}

@@ -268,11 +268,18 @@ public class PlayTests
 		Boot owner = Arena();
 		BombScript first = Bomb(1, 1, owner), inRange = Bomb(1, 2, owner), behindWall = Bomb(3, 1, owner), far = Bomb(1, 5, owner);
 		owner.countBomb = 4;
+		behindWall.length = 3;
 		first.explosion();
 		Assert.False(inRange.alive);
-		Assert.True(behindWall.alive);                            // (2,1) is open but its reach is 1
+		Assert.True(behindWall.alive);                            // its own reach covers (1,1), the first's stops at (2,1)
 		Assert.True(far.alive);
 		Assert.Equal(2, owner.countBomb);
+
+		owner = Arena();
+		BombScript strong = Bomb(1, 1, owner), weak = Bomb(3, 1, owner);
+		strong.length = 2;
+		strong.explosion();
+		Assert.False(weak.alive);                                 // inside the strong blast, though its own reach is 1
 	}
 
 	[Fact]
