@@ -13,9 +13,9 @@ public class nv_temp : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fires every physics step while the colliders overlap, not only on first contact.
+	/// Fires once, when the colliders begin to overlap, so each pull is one move.
 	/// </summary>
-	void OnTriggerStay2D(Collider2D coll) {
+	void OnTriggerEnter2D(Collider2D coll) {
 		GameObject nhen = GameObject.Find ("16_spider"); // Tìm đối tượng nhen 
 		if (coll.gameObject.tag == "16_spider") { // Nếu va chạm bắt đầu có tag = nhen
 			nhen.GetComponent<Animator>().Play("nhen"); // thì con nhen di chuyển				

@@ -41,8 +41,9 @@ public class ComponentTests
 		Assert.Equal("elverio", Game.Find("JoyJoy").GetComponent<GUIText>().text);
 
 		Assert.Equal("nhen", Game.Find("16_spider").GetComponent<Animator>().state);
-		Assert.True(Game.Find("16_spider").transform.position.y > 1.6f);
-		Assert.True(Game.Find("elsa").transform.position.y > 1.1f);
+		Game.For(3);
+		Assert.Equal(3.7f, Game.Find("16_spider").transform.position.y, 2);   // one pull of 2.2 from 1.5, however long they overlap
+		Assert.Equal(3.1f, Game.Find("elsa").transform.position.y, 2);
 		Assert.Equal(0, Game.Find("elsa").GetComponent<Rigidbody2D>().gravityScale);
 		Assert.Equal("UI", Game.Find("layered text").GetComponent<MeshRenderer>().sortingLayerName);
 		Assert.Equal(5, Game.Find("layered text").GetComponent<MeshRenderer>().sortingOrder);
