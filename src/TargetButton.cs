@@ -22,10 +22,13 @@ public class TargetButton : MonoBehaviour {
 		ren.sprite = arrSprite [index];
 		if(this.name.Equals("MapMini")){
 
-			// Scales the preview as if it were 269 pixels wide; a 538-wide sprite gets scale 50.
+			// Scales the preview as if it were 269 pixels wide; a 538-wide sprite gets scale 50, a
+			// 269-wide one scale 100.
 			if(ren.sprite.textureRect.width != 269){
 				float tx = (269/ren.sprite.textureRect.width)*100;
 				this.transform.localScale = new Vector3(tx,tx,1);
+			}else{
+				this.transform.localScale = new Vector3(100,100,1);
 			}
 			GameMap.Level level = GameMap.Levels[index];
 			TargetButton target = GameObject.Find("enemies_quantity").GetComponent<TargetButton>();

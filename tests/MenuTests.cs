@@ -6,11 +6,11 @@ using Xunit;
 /// <summary>Jobs 10 to 12: the main menu, the setup scene and the high-score board, then their rules.</summary>
 public class MenuTests
 {
-	/// <summary>The shipped data plus a second map, with three start places, and its capture picture.</summary>
+	/// <summary>The shipped data plus a second map, with three start places, and its capture picture, twice as wide as map 0's.</summary>
 	static string TwoMaps(string name = "1")
 	{
 		string data = Game.Data(name, "Players: Player 1;1;1-Player 2;1;3-Player 3;2;2-null-null-null-\nBonus: \n0 0 0 0 0\n0 1 1 1 0\n0 0 1 0 0\n0 0 0 0 0");
-		File.Copy(Path.Combine(data, "Resources", "Maps", "0 capture.png"), Path.Combine(data, "Resources", "Maps", name + " capture.png"));
+		File.WriteAllBytes(Path.Combine(data, "Resources", "Maps", name + " capture.png"), new Texture2D(538, 348).EncodeToPNG());
 		return data;
 	}
 
@@ -71,6 +71,10 @@ public class MenuTests
 		ClickNextTo("MapMini", "btNext");
 		Assert.Equal(1, map.index);
 		Assert.Equal("5 capture", Game.Find("MapMini").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal(50, map.transform.localScale.x, 1);         // drawn as if 269 pixels wide
+		ClickNextTo("MapMini", "btPrivew");
+		Assert.Equal(100, map.transform.localScale.x, 1);        // map 0's picture is 269 wide
+		ClickNextTo("MapMini", "btNext");
 		Assert.Equal(0, enemies.index);                           // map 5 has three start places: enemies_3 goes
 		ClickNextTo("enemies_quantity", "btNext");
 		ClickNextTo("enemies_quantity", "btNext");
