@@ -35,6 +35,8 @@ public class ComponentTests
 		Game.Do("mouseup 0 100 360");
 		Assert.True(Game.Find("label").transform.position.x < -5);
 		Assert.Equal(-9, Camera.main.ViewportToWorldPoint(new Vector2(0, 1)).x, 2);   // the left limit
+		Game.For(0.02f);
+		Assert.Equal(-9, Camera.main.ViewportToWorldPoint(new Vector2(0, 1)).x, 2);   // and it stays there, step after step
 
 		Assert.Equal("touch the area", Game.Find("JoyJoy").GetComponent<GUIText>().text);
 		Game.Do("touch began 0 640 180");
