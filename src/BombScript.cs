@@ -151,18 +151,22 @@ public class BombScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sets one axis and leaves the other as it was; a bomb that has never been kicked stays on
-	/// its cell.
+	/// Sets the kicked axis and clears the other, so the bomb slides straight; a bomb that has
+	/// never been kicked stays on its cell.
 	/// </summary>
 	public void kickBomb(string direc){
 		if(direc == "up"){
+			dirX = 0;
 			dirY = 1;
 		}else if(direc == "down"){
+			dirX = 0;
 			dirY = -1;
 		}else if(direc == "left"){
 			dirX = -1;
+			dirY = 0;
 		}else if(direc == "right"){
 			dirX = 1;
+			dirY = 0;
 		}
 	}
 	

@@ -487,7 +487,7 @@ public class Boot : PlayerScript
         BombScript obj_bomb = checkPlayerCollisonBomb(newPos);
 
         // With kick enabled, the move is applied only when no bomb blocks the way; otherwise the
-        // bomb is kicked in the facing direction and the character stays put this tick.
+        // bomb is kicked in the direction of this move and the character stays put this tick.
         if (!kickBomb)
         {
             this.transform.localPosition = newPos;
@@ -497,7 +497,7 @@ public class Boot : PlayerScript
         {
             if (kickBomb)
             {
-                obj_bomb.kickBomb(idle);
+                obj_bomb.kickBomb(dirX == 1 ? "right" : dirX == -1 ? "left" : dirY == 1 ? "up" : dirY == -1 ? "down" : idle);
             }
             else
             {
@@ -510,8 +510,8 @@ public class Boot : PlayerScript
         }
 
 
-        // Facing is remembered in idle so the idle animation and the kick direction keep pointing
-        // the way the character last moved.
+        // Facing is remembered in idle so the idle animation keeps pointing the way the character
+        // last moved.
         if (dirX == 1)
         {
             this.animator.Play("right");

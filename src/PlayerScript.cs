@@ -341,7 +341,7 @@ public class PlayerScript : MonoBehaviour
             {
                 if (kickBomb)
                 {
-                    bomb.kickBomb(idle);
+                    bomb.kickBomb(x == 1 ? "right" : x == -1 ? "left" : y == 1 ? "up" : y == -1 ? "down" : idle);
                 }
             }
 
@@ -629,7 +629,8 @@ public class PlayerScript : MonoBehaviour
 
                 if (bonus.idBonus == GameSetup.ObjBonusDefine.bonusSpeed())
                 {
-                    this.GetComponentInChildren<Animator>().speed += 0.2f;
+                    if (this.speedCount + 1 <= speedCountMax)
+                        this.GetComponentInChildren<Animator>().speed += 0.2f;
                     // Counts are capped at their Max field. A pickup at the cap is still consumed,
                     // but has no effect.
                     this.speedCount = (this.speedCount + 1 <= speedCountMax) ? this.speedCount + 1 : this.speedCount;
