@@ -18,9 +18,9 @@ public class ButtonGUI : MonoBehaviour {
 			
 			int indexPlayerpos = 0;
 			foreach(PlayerScript p in GameSetup.listPlayers){
-				// If the followed player is not found, the index runs past the end and then wraps
-				// to 0.
-				if(p.name == mainCamera.player.GetComponent<PlayerScript>().name){
+				// If the followed player is not found, or the camera follows none, the index runs
+				// past the end and then wraps to 0.
+				if(mainCamera.player != null && p.name == mainCamera.player.GetComponent<PlayerScript>().name){
 					break;
 				}
 				indexPlayerpos +=1;
