@@ -417,6 +417,7 @@ public class MapEditer : MonoBehaviour
         UnityEngine.Object.Destroy(rt);
         // Encode the PNG and save it.
         byte[] bytes = screenShot.EncodeToPNG();
+        UnityEngine.Object.Destroy(screenShot);
         System.IO.File.WriteAllBytes(Application.dataPath + "/Resources/Maps/" + this.level + " capture.png", bytes);
         // The PNG is written before the level text. capture is cleared only after both, so the
         // capture view stays up until saving ends.
@@ -516,9 +517,9 @@ public class MapEditer : MonoBehaviour
             GUI.Label (new Rect (18f, 10f, 40f, 20f), "Row: ");
             string str = GUI.TextField (new Rect (50f, 10f, 30f, 20f), this.row + string.Empty);
             int num = 0;
-            if (int.TryParse (str, out num)) {
+            if (int.TryParse (str, out num) && num >= 0) {
                 // Only one- or two-digit input is taken, so the grid is at most 99 by 99.
-                // Non-numeric or empty input sets 0.
+                // Non-numeric, negative or empty input sets 0.
                 if (str.Length <= 2) {
                     this.row = num;
                 }
@@ -528,7 +529,7 @@ public class MapEditer : MonoBehaviour
             GUI.Label (new Rect (82f, 10f, 40f, 20f), "Col: ");
             string str1 = GUI.TextField (new Rect (107f, 10f, 30f, 20f), this.col + string.Empty);
             int num1 = 0;
-            if (int.TryParse (str1, out num1)) {
+            if (int.TryParse (str1, out num1) && num1 >= 0) {
                 if (str1.Length <= 2) {
                     this.col = num1;
                 }
