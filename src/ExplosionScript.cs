@@ -66,7 +66,7 @@ public class ExplosionScript : MonoBehaviour {
 
 	void Update(){
 		int[] rc = GameSetup.getRowColByObj(this.gameObject);
-		GetComponent<SpriteRenderer>().sortingOrder = -rc[0];;
+		GetComponent<SpriteRenderer>().sortingOrder = -rc[0];
 		// The piece removes itself when its sprite reaches frame 11 of its animation. Sprite names
 		// must follow "boom_<direct>_11".
 		if(GetComponent<SpriteRenderer>().sprite.name == "boom_" + direct + "_11"){

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Win32.SafeHandles;
 using UnityEngine;
-using System.Linq;
 
 public class GameMap : MonoBehaviour
 {
@@ -118,11 +116,11 @@ public class GameMap : MonoBehaviour
 
 		public class Bonus
 		{
-			public Bonus(int currentRow_,int currentCol_, int name_ )
+			public Bonus(int currentRow_,int currentCol_, int id_ )
 			{
 				this.currentRow = currentRow_;
 				this.currentCol = currentCol_;
-				this.id = name_;
+				this.id = id_;
 			}
 
 			public int currentRow { get; set; }

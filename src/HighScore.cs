@@ -64,9 +64,9 @@ public class HighScore : MonoBehaviour {
 			obj.transform.localPosition = new Vector2( width, - i*90 + height);
 			obj.transform.localScale = new Vector2 (1, 1);
 			i++;
-			ScoreItem noteBook = obj.GetComponent<ScoreItem>() as ScoreItem;
-			noteBook.stt = item.stt;
-			noteBook.time = item.time;
+			ScoreItem scoreItem = obj.GetComponent<ScoreItem>();
+			scoreItem.stt = item.stt;
+			scoreItem.time = item.time;
 		}
 	}
 

@@ -12,8 +12,8 @@ public class JoyJoy : MonoBehaviour {
 		// Only the first touch, and only at the moment it begins, is tested.
 		if(Input.touchCount > 0){
 			if(Input.GetTouch(0).phase == TouchPhase.Began){
-				Ray teach = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
-				if(Physics.Raycast(teach)){
+				Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
+				if(Physics.Raycast(ray)){
 						GetComponent<GUIText>().text = "elverio";
 				}
 			}

@@ -105,7 +105,7 @@ public class JoystickController : MonoBehaviour {
 		// The angle is folded into 0–360 from quadrant signs and y is inverted, so screen-up maps
 		// near 270 and gives "up".
 		float tgw = tempzy/tempzx;
-		float express = Mathf.Atan(tgw)*57.2957795f;
+		float express = Mathf.Atan(tgw)*Mathf.Rad2Deg;
 		
 		
 		if(zx<0 && zy<0) express = 180 - express;

@@ -378,7 +378,7 @@ public class PlayerScript : MonoBehaviour
 
     /// <summary>
     /// Returns the live bomb on the tile that new_pos would enter. The bomb recorded in escapeBomb
-    /// is ignored, so the layer can walk off it; once no bomb is in the way, that record is cleared
+    /// is ignored, so the player can walk off it; once no bomb is in the way, that record is cleared
     /// for good.
     /// </summary>
     public BombScript checkPlayerCollisonBomb(Vector2 new_pos)

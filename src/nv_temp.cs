@@ -3,8 +3,6 @@ using UnityEngine;
 public class nv_temp : MonoBehaviour {
 	public Animator anim; //khai bao bien anim
 
-	public nv_temp() {
-	}
 	void Start () {
 		anim = GetComponent<Animator> (); //lay component animator tu ben ngoai
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 19: the components a scene designer attaches, through the host's components scene.</summary>
+/// <summary>The components a scene designer attaches, through the host's components scene.</summary>
 public class ComponentTests
 {
 	[Fact]
