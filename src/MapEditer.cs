@@ -112,9 +112,9 @@ public class MapEditer : MonoBehaviour
         // The right button starts a drag. The mouse and camera positions at that moment anchor the
         // offset below.
         if (Input.GetMouseButtonDown(1)) {
-            this.mouseClick = (Vector2)Input.mousePosition;
+            this.mouseClick = Input.mousePosition;
             this.mouseDrag = true;
-            this.posCurrent = (Vector2)Camera.main.transform.position;
+            this.posCurrent = Camera.main.transform.position;
         }
 
         if (Input.GetMouseButtonUp(1)) {
@@ -122,12 +122,12 @@ public class MapEditer : MonoBehaviour
         }
         if (this.mouseDrag)
         {
-            Vector2 vector2 = (Vector2)Input.mousePosition;
+            Vector2 mousePos = Input.mousePosition;
             // Dragging right moves the camera left by the same amount, so the map follows the
             // cursor. Mouse pixels are added directly as world units.
-            Vector2 vector21 = this.posCurrent + (this.mouseClick - vector2);
+            Vector2 cameraPos = this.posCurrent + (this.mouseClick - mousePos);
             // z stays at -100 so the camera sits in front of the map.
-            Camera.main.transform.position = (Vector3)vector21 + new Vector3(0f, 0f, -100f);
+            Camera.main.transform.position = (Vector3)cameraPos + new Vector3(0f, 0f, -100f);
         }
     }
 
@@ -139,11 +139,11 @@ public class MapEditer : MonoBehaviour
         {
             this.maps[i] = new int[this.col];
         }
-        foreach (Transform transforms in this.layerMap.transform)
+        foreach (Transform child in this.layerMap.transform)
         {
             // Destroy takes effect at the end of the frame, so the old tiles still exist until
             // then.
-            UnityEngine.Object.Destroy(transforms.gameObject);
+            UnityEngine.Object.Destroy(child.gameObject);
         }
         for (int j = 0; j < this.row; j++)
         {
@@ -151,16 +151,16 @@ public class MapEditer : MonoBehaviour
             {
                 this.maps[j][k] = 0;
                 // Column sets x and row sets y, so row 0 is the bottom line of tiles.
-                Vector2 vector2 = new Vector2((float)(k * 70), (float)(j * 70));
-                GameObject gameObject = UnityEngine.Object.Instantiate(this.itemObj, (Vector3)default(Vector2), Quaternion.identity) as GameObject;
-                gameObject.transform.parent = this.layerMap.transform;
-                gameObject.transform.position = (Vector3)vector2;
-                gameObject.name = string.Concat(j, " - ", k);
-                ItemEditer component = gameObject.GetComponent<ItemEditer>();
-                component.mapEditer = this;
-                component.row = j;
-                component.col = k;
-                this.items.Add(component);
+                Vector2 pos = new Vector2(k * 70, j * 70);
+                GameObject item = UnityEngine.Object.Instantiate(this.itemObj, Vector2.zero, Quaternion.identity) as GameObject;
+                item.transform.parent = this.layerMap.transform;
+                item.transform.position = pos;
+                item.name = string.Concat(j, " - ", k);
+                ItemEditer itemEditer = item.GetComponent<ItemEditer>();
+                itemEditer.mapEditer = this;
+                itemEditer.row = j;
+                itemEditer.col = k;
+                this.items.Add(itemEditer);
             }
         }
         // A fresh grid starts with all six start slots empty.
@@ -171,8 +171,8 @@ public class MapEditer : MonoBehaviour
         this.players[3] = null;
         this.players[4] = null;
         this.players[5] = null;
-        this.mapW = (float)(this.col * 70);
-        this.mapH = (float)(this.row * 70);
+        this.mapW = this.col * 70;
+        this.mapH = this.row * 70;
         // Tiles sit 70 units apart, so the centre is half the map size minus half a tile. For
         // example, 10 columns give a width of 700 and x = 315, midway between 0 and 630.
         Camera.main.transform.position = new Vector3(this.mapW / 2f - 35f, this.mapH / 2f - 35f, -100f);
@@ -189,53 +189,29 @@ public class MapEditer : MonoBehaviour
         // contents.
         this.GenMap();
         this.level = ll;
-        base.StartCoroutine(this.Loadding(level));
+        StartCoroutine(this.Loadding(level));
     }
 
     public IEnumerator Loadding(GameMap.Level level)
     {
         yield return new WaitForSeconds(0.3f);
         int[][] map = level.map;
-        int i = 0;
         for (int rowindex = 0; rowindex < this.row; rowindex++)
         {
             for (int colindex = 0; colindex < this.col; colindex++)
             {
                 // Cell values are cast straight to item types with no range check.
                 ItemEditer.TypeItem typeItem = (ItemEditer.TypeItem)map[rowindex][colindex];
-                this.items.Find((ItemEditer obj) => {
-                    if (obj.row != rowindex || obj.col != colindex)
-                    {
-                        return false;
-                    }
-                    return true;
-                }).ChangeLoad(typeItem);
-
-                i++;
+                this.items.Find(obj => obj.row == rowindex && obj.col == colindex).ChangeLoad(typeItem);
             }
         }
-        List<int[]>.Enumerator enumerator = level.bonus.GetEnumerator();
-        try
+        foreach (int[] element in level.bonus)
         {
-            while (enumerator.MoveNext())
-            {
-                int[] element = enumerator.Current;
-                // Each bonus entry holds row, column and bonus type, in that order.
-                ItemEditer.TypeBonus typeBonu = (ItemEditer.TypeBonus)element[2];
-                ItemEditer item = this.items.Find((ItemEditer obj) => {
-                    if (obj.row != element[0] || obj.col != element[1])
-                    {
-                        return false;
-                    }
-                    return true;
-                });
-                item.ChangeBonus(typeBonu);
-                item.type = ItemEditer.Type.Bonus;
-            }
-        }
-        finally
-        {
-            ((IDisposable)enumerator).Dispose();
+            // Each bonus entry holds row, column and bonus type, in that order.
+            ItemEditer.TypeBonus typeBonus = (ItemEditer.TypeBonus)element[2];
+            ItemEditer item = this.items.Find(obj => obj.row == element[0] && obj.col == element[1]);
+            item.ChangeBonus(typeBonus);
+            item.type = ItemEditer.Type.Bonus;
         }
         // This shares the level's array, so edits in the name fields also change the loaded
         // level's names.
@@ -243,23 +219,15 @@ public class MapEditer : MonoBehaviour
         int j = 0;
         int k = 0;
         int ct = 0;
-        string[] strArrays = this.playersNames;
-        for (int typePlayerindex = 0; typePlayerindex < strArrays.Length; typePlayerindex++)
+        foreach (string playerName in this.playersNames)
         {
-            string str = strArrays[typePlayerindex];
             // A "null" name marks an empty start slot. Such slots are renamed "No Name 1", "No
             // Name 2" and so on, in order.
-            if (!str.Equals("null"))
+            if (!playerName.Equals("null"))
             {
-                ItemEditer itemEditer = this.items.Find((ItemEditer obj) => {
-                    // k counts only placed players, so level.players is read in order with the
-                    // "null" slots skipped, while j keeps the slot index.
-                    if (obj.row != level.players[k].currentRow || obj.col != level.players[k].currentCol)
-                    {
-                        return false;
-                    }
-                    return true;
-                });
+                // k counts only placed players, so level.players is read in order with the
+                // "null" slots skipped, while j keeps the slot index.
+                ItemEditer itemEditer = this.items.Find(obj => obj.row == level.players[k].currentRow && obj.col == level.players[k].currentCol);
                 // Slot j maps to player type j + 1, because player types start at 1, as in the
                 // player palette.
                 itemEditer.ChangePlayer((ItemEditer.TypePlayer)(j + 1));
@@ -293,10 +261,9 @@ public class MapEditer : MonoBehaviour
         {
             if (this.players[i] != null)
             {
-                string str1 = str;
                 // A placed slot is written as name;row;col followed by '-', and an empty slot as
                 // "null-", e.g. "Players: Player 1;2;3-null-null-null-null-null-".
-                str = string.Concat(new object[] { str1, this.playersNames[i], ";", this.players[i].row, ";", this.players[i].col, "-" });
+                str = string.Concat(new object[] { str, this.playersNames[i], ";", this.players[i].row, ";", this.players[i].col, "-" });
             }
             else
             {
@@ -307,10 +274,9 @@ public class MapEditer : MonoBehaviour
         str = str + "Bonus: ";
         foreach (ItemEditer itemEditer in this.bonus)
         {
-            string str2 = str;
             // Bonuses are written as row;col;type, separated by single spaces with none after the
             // last.
-            str = string.Concat(new object[] { str2, itemEditer.row, ";", itemEditer.col, ";", (int)itemEditer.typeBonus });
+            str = string.Concat(new object[] { str, itemEditer.row, ";", itemEditer.col, ";", (int)itemEditer.typeBonus });
             if (this.bonus.IndexOf(itemEditer) < this.bonus.Count - 1)
             {
                 str = str + " ";
@@ -337,20 +303,20 @@ public class MapEditer : MonoBehaviour
         // The text is converted to Base64 and back only to log both forms. The file gets the plain
         // text.
         byte[] bytes = Encoding.UTF8.GetBytes(str);
-        string str3 = Convert.ToBase64String(bytes);
-        Debug.Log(str3);
-        byte[] numArray = Convert.FromBase64String(str3);
-        string str4 = Encoding.UTF8.GetString(numArray);
-        Debug.Log(str4);
+        string base64 = Convert.ToBase64String(bytes);
+        Debug.Log(base64);
+        byte[] decodedBytes = Convert.FromBase64String(base64);
+        string decoded = Encoding.UTF8.GetString(decodedBytes);
+        Debug.Log(decoded);
         // Files are written under Assets only in the Unity editor. In a player build this method
         // writes nothing.
         if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
         {
-            string str5 = Application.dataPath + "/Resources/Maps/";
+            string folder = Application.dataPath + "/Resources/Maps/";
             // The file is named after the level number, so saving the same number overwrites it,
             // and loading parses this name back.
-            string str6 = Path.Combine(str5, this.level + ".txt");
-            StreamWriter streamWriter = new StreamWriter(str6);
+            string path = Path.Combine(folder, this.level + ".txt");
+            StreamWriter streamWriter = new StreamWriter(path);
             streamWriter.Write(str);
             streamWriter.Close();
             this.CaptureMap();
@@ -359,8 +325,6 @@ public class MapEditer : MonoBehaviour
 
     public void CaptureMap()
     {
-        int i = 200;
-        int j = 100;
     }
 
     public void MoveMap(Vector3 dic)
@@ -492,20 +456,16 @@ public class MapEditer : MonoBehaviour
                 this.capW = 134f * this.zoomCapture;
                 this.capH = 87f * this.zoomCapture;
             }
-            Rect rect = new Rect((Screen.width - this.capW) / 2f, (Screen.height - this.capH) / 2f, 1f, this.capH);
-            Rect rect1 = new Rect((Screen.width - this.capW) / 2f + this.capW, (Screen.height - this.capH) / 2f, 1f, this.capH);
-            Rect rect2 = new Rect((Screen.width - this.capW) / 2f, (Screen.height - this.capH) / 2f, this.capW, 1f);
-            Rect rect3 = new Rect((Screen.width - this.capW) / 2f, (Screen.height - this.capH) / 2f + this.capH, this.capW, 1f);
-            Rect rect4 = new Rect((Screen.width - this.capW) / 2f + 10f, (Screen.height - this.capH) / 2f + 10f, 40f, 20f);
-            Rect rect5 = new Rect((Screen.width - this.capW) / 2f + 10f + 45f, (Screen.height - this.capH) / 2f + 10f, 40f, 20f);
+            Rect saveRect = new Rect((Screen.width - this.capW) / 2f + 10f, (Screen.height - this.capH) / 2f + 10f, 40f, 20f);
+            Rect backRect = new Rect((Screen.width - this.capW) / 2f + 10f + 45f, (Screen.height - this.capH) / 2f + 10f, 40f, 20f);
             GUI.Box(new Rect(Screen.width / 2 - this.capW / 2f, Screen.height / 2 - this.capH / 2f, this.capW, this.capH), string.Empty);
-            if (GUI.Button(rect4, "Save"))
+            if (GUI.Button(saveRect, "Save"))
             {
                 // The width difference is cast to int before halving, so an odd difference rounds
                 // down.
-                base.StartCoroutine(this.CaptureRect((int)(Screen.width - this.capW) / 2, (int)(Screen.height - this.capH) / 2, (int)this.capW, (int)this.capH));
+                StartCoroutine(this.CaptureRect((int)(Screen.width - this.capW) / 2, (int)(Screen.height - this.capH) / 2, (int)this.capW, (int)this.capH));
             }
-            if (GUI.Button(rect5, "Back"))
+            if (GUI.Button(backRect, "Back"))
             {
                 this.capture = false;
             }
@@ -515,23 +475,23 @@ public class MapEditer : MonoBehaviour
             Camera.main.cullingMask = -1;
             GUI.BeginGroup (new Rect (0, 10f, 500f, 500f));
             GUI.Label (new Rect (18f, 10f, 40f, 20f), "Row: ");
-            string str = GUI.TextField (new Rect (50f, 10f, 30f, 20f), this.row + string.Empty);
-            int num = 0;
-            if (int.TryParse (str, out num) && num >= 0) {
+            string rowText = GUI.TextField (new Rect (50f, 10f, 30f, 20f), this.row + string.Empty);
+            int rowValue = 0;
+            if (int.TryParse (rowText, out rowValue) && rowValue >= 0) {
                 // Only one- or two-digit input is taken, so the grid is at most 99 by 99.
                 // Non-numeric, negative or empty input sets 0.
-                if (str.Length <= 2) {
-                    this.row = num;
+                if (rowText.Length <= 2) {
+                    this.row = rowValue;
                 }
             } else {
                 this.row = 0;
             }
             GUI.Label (new Rect (82f, 10f, 40f, 20f), "Col: ");
-            string str1 = GUI.TextField (new Rect (107f, 10f, 30f, 20f), this.col + string.Empty);
-            int num1 = 0;
-            if (int.TryParse (str1, out num1) && num1 >= 0) {
-                if (str1.Length <= 2) {
-                    this.col = num1;
+            string colText = GUI.TextField (new Rect (107f, 10f, 30f, 20f), this.col + string.Empty);
+            int colValue = 0;
+            if (int.TryParse (colText, out colValue) && colValue >= 0) {
+                if (colText.Length <= 2) {
+                    this.col = colValue;
                 }
             } else {
                 this.col = 0;
@@ -655,11 +615,11 @@ public class MapEditer : MonoBehaviour
 
             GUI.BeginGroup (new Rect (0, 320f, 500f, 500f));
             GUI.Label (new Rect (5f, 0f, 40f, 20f), "Map: ");
-            string str2 = GUI.TextField (new Rect (50f, 0f, 30f, 20f), this.level + string.Empty);
-            int num2 = 0;
+            string levelText = GUI.TextField (new Rect (50f, 0f, 30f, 20f), this.level + string.Empty);
+            int levelValue = 0;
             // Non-numeric level input sets level 0.
-            if (int.TryParse (str2, out num2)) {
-                this.level = num2;
+            if (int.TryParse (levelText, out levelValue)) {
+                this.level = levelValue;
             } else {
                 this.level = 0;
             }
@@ -669,11 +629,11 @@ public class MapEditer : MonoBehaviour
                 this.capture = true;
             }
             GUI.Label (new Rect (5f, 22f, 135f, 20f), "Load Map: ");
-            int num3 = this.comboBoxLoadLevel.Show ();
+            int selectedMap = this.comboBoxLoadLevel.Show ();
             if (GUI.Button (new Rect (110f, 22f, 50f, 20f), "Load")) {
                 // Map asset names must be plain integers, as SaveData writes them, or int.Parse
                 // throws.
-                this.LoadMap (int.Parse (this.arrTxtMap [num3].name));
+                this.LoadMap (int.Parse (this.arrTxtMap [selectedMap].name));
             }
             GUI.EndGroup ();
             // Closes the outer group opened for the left panel.
