@@ -105,27 +105,27 @@ public class JoystickController : MonoBehaviour {
 		// The angle is folded into 0–360 from quadrant signs and y is inverted, so screen-up maps
 		// near 270 and gives "up".
 		float tgw = tempzy/tempzx;
-		float express = Mathf.Atan(tgw)*Mathf.Rad2Deg;
+		float angle = Mathf.Atan(tgw)*Mathf.Rad2Deg;
 		
 		
-		if(zx<0 && zy<0) express = 180 - express;
+		if(zx<0 && zy<0) angle = 180 - angle;
 		
-		else if(zx < 0 && zy>=0) express = 180 + express;
+		else if(zx < 0 && zy>=0) angle = 180 + angle;
 		
-		else if(zx>0 && zy >=0) express = 360 - express; 
+		else if(zx>0 && zy >=0) angle = 360 - angle; 
 		
 		// The ranges share their edge values; since the tests run in order, the later one wins on
 		// a boundary, such as 135 giving "left".
-		if(express >= 45 && express<=135) 
+		if(angle >= 45 && angle<=135) 
 			direction = "down";
 		
-		if(express >= 135  && express <=225) 
+		if(angle >= 135  && angle <=225) 
 			direction = "left";
 		
-		if(express >= 225  && express <=315) 
+		if(angle >= 225  && angle <=315) 
 			direction = "up";
 		
-		if(express >= 315 || express <=45)
+		if(angle >= 315 || angle <=45)
 			direction = "right";
 		
 	}

@@ -408,8 +408,8 @@ public class MapEditer : MonoBehaviour
                     {
                         continue;
                     }
-                    Transform transforms = item.transform.Find("bonus");
-                    transforms.gameObject.SetActive(true);
+                    Transform overlay = item.transform.Find("bonus");
+                    overlay.gameObject.SetActive(true);
                 }
             }
             else
@@ -420,8 +420,8 @@ public class MapEditer : MonoBehaviour
                     {
                         continue;
                     }
-                    Transform transforms1 = itemEditer.transform.Find("bonus");
-                    transforms1.gameObject.SetActive(false);
+                    Transform overlay = itemEditer.transform.Find("bonus");
+                    overlay.gameObject.SetActive(false);
                 }
             }
             if (this.showPlayer)
@@ -432,8 +432,8 @@ public class MapEditer : MonoBehaviour
                     {
                         continue;
                     }
-                    Transform transforms = item.transform.Find("player");
-                    transforms.gameObject.SetActive(true);
+                    Transform overlay = item.transform.Find("player");
+                    overlay.gameObject.SetActive(true);
                 }
             }
             else
@@ -444,8 +444,8 @@ public class MapEditer : MonoBehaviour
                     {
                         continue;
                     }
-                    Transform transforms = item.transform.Find("player");
-                    transforms.gameObject.SetActive(false);
+                    Transform overlay = item.transform.Find("player");
+                    overlay.gameObject.SetActive(false);
                 }
             }
             GUI.EndGroup();

@@ -15,13 +15,13 @@ public class ScoreItem : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		stt_.text = stt;
-		time_.text = GetTime1(time) + string.Empty;
+		time_.text = FormatTime(time) + string.Empty;
 	}
 	/// <summary>
 	/// Converts seconds to mm:ss, or to hh:mm:ss from one hour upward. Example: 3725 gives
 	/// 01:02:05.
 	/// </summary>
-	public string GetTime1(float Time)
+	public string FormatTime(float Time)
 	{
 		float secs = Time % 60;
 		float mins =  ( ( Time - secs ) / 60 ) % 60;

@@ -11,7 +11,7 @@ public class TxtLose : MonoBehaviour
 		txtRen =  GetComponent<MeshRenderer>();
 		txtRen.sortingLayerName = "joystick";
 		txtRen.sortingOrder = 3;
-		txt.text = "Time: "+GetTime1(GameSetup.timePlay);
+		txt.text = "Time: "+FormatTime(GameSetup.timePlay);
 	
 	
 	}
@@ -27,7 +27,7 @@ public class TxtLose : MonoBehaviour
 	/// Formats whole seconds as MM:SS, or HH:MM:SS once an hour is reached; 3725 gives 01:02:05.
 	/// A part second is dropped, as the high-score board records it: 59.8 gives 00:59.
 	/// </summary>
-	public string GetTime1(float Time)
+	public string FormatTime(float Time)
 	{
 		Time = (int)Time;
 		float S = Time % 60;

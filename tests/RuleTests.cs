@@ -61,9 +61,9 @@ public class RuleTests
 	{
 		var score = new GameObject("s").AddComponent<ScoreItem>();
 		var lose = new GameObject("l").AddComponent<TxtLose>();
-		Assert.Equal("02:05", score.GetTime1(125));
-		Assert.Equal("01:02:05", score.GetTime1(3725));
-		Assert.Equal("00:59", lose.GetTime1(59.8f));
-		Assert.Equal("01:00:00", lose.GetTime1(3600));
+		Assert.Equal("02:05", score.FormatTime(125));
+		Assert.Equal("01:02:05", score.FormatTime(3725));
+		Assert.Equal("00:59", lose.FormatTime(59.8f));
+		Assert.Equal("01:00:00", lose.FormatTime(3600));
 	}
 }
