@@ -175,15 +175,15 @@ public class GameSetup : MonoBehaviour {
 		foreach(GameMap.Player player in playerPos){
 			if (cnt <= GameSave.enemyQuatity) {
 				GameObject tempPlayer = (GameObject)Instantiate (objPlayer, transform.position, Quaternion.identity);
-				GameObject col = tempPlayer.transform.Find ("Player1Animation").gameObject;
+				GameObject templateAnimation = tempPlayer.transform.Find ("Player1Animation").gameObject;
 				// The template's own animation is removed and replaced with the one chosen by
 				// name; its local position is still read afterwards to place the replacement.
-				Destroy (col);
+				Destroy (templateAnimation);
 				tempPlayer.transform.parent = layerWall.transform;
 				var indexPlayer = System.Array.IndexOf (namePlayer, player.name);
 				GameObject objPlayerAnimation = (GameObject)Instantiate (animatorPlayer [indexPlayer], transform.position, Quaternion.identity);
 				objPlayerAnimation.transform.parent = tempPlayer.transform;
-				objPlayerAnimation.transform.localPosition = col.transform.localPosition;
+				objPlayerAnimation.transform.localPosition = templateAnimation.transform.localPosition;
 				PlayerScript instancePlayer = tempPlayer.GetComponentInChildren<PlayerScript> ();
 				PlayerScript aPlayerScript = tempPlayer.GetComponentInChildren<PlayerScript> ();
 				// Only the player named first in namePlayer keeps PlayerScript; the others become
